@@ -1,4 +1,3 @@
-using Intel.DAL.Builders.BreakManager;
 using Intel.DAL.Common.BinaryUtilities;
 using Intel.DAL.Common.IState;
 using Intel.DAL.MasterFrame;
