@@ -181,7 +181,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
             }
             else
             {
-                type = AddressType.implied;
+                _type = AddressType.implied;
                 _targetAddress = DAL.Builders.TargAddr.FromString(_address);
             }
         }
@@ -360,7 +360,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         {
             bool result = (null == right);
 
-            if (null != left)
+            if (null != (object)left)
                 result = left.Equals(right);
 
             return result;
@@ -370,7 +370,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         {
             bool result = false;
 
-            if (null != left)
+            if (null != (object)left)
                 result = (left.Offset == right);
 
             return result;
@@ -384,7 +384,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         {
             bool result = false;
 
-            if (null != left)
+            if (null != (object)left)
                 result = ((long)left.Offset == right);
 
             return result;
@@ -394,7 +394,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         {
             bool result = (null != right);
 
-            if (null != left)
+            if (null != (object)left)
                 result = !left.Equals(right);
 
             return result;
@@ -404,7 +404,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         {
             bool result = true;
 
-            if (null != left)
+            if (null != (object)left)
                 result = !(left.Offset == right);
 
             return result;
@@ -414,7 +414,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         {
             bool result = true;
 
-            if (null != left)
+            if (null != (object)left)
                 result = !((long)left.Offset == right);
 
             return result;
