@@ -38,7 +38,6 @@ namespace Intel.DAL.Builders
         /// </summary>
         public static TargAddr FromString(string text)
         {
-            if (text == null) throw new ArgumentNullException("text");
             if (!text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                 throw new FormatException("An address starts with 0x: " + text);
 

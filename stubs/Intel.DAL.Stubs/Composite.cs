@@ -95,8 +95,6 @@ namespace Intel.Composite.Interface
 
         public TEventTopic GetEventByDiscriminatorInstance<TEventTopic, TDiscriminator>(TDiscriminator discriminator)
         {
-            if (discriminator == null) throw new ArgumentNullException("discriminator");
-
             lock (_topics)
             {
                 Dictionary<Type, object> topics;

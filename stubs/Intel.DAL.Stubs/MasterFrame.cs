@@ -23,7 +23,6 @@ namespace Intel.DAL.MasterFrame
 
         public MasterFrame(IEventBroker broker)
         {
-            if (broker == null) throw new ArgumentNullException("broker");
             _broker = broker;
         }
 

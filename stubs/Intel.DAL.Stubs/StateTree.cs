@@ -82,7 +82,6 @@ namespace Intel.DAL.Common.IState
 
         public StateTreeNav(StateTreeNode root)
         {
-            if (root == null) throw new ArgumentNullException("root");
             _current = root;
         }
 
@@ -120,7 +119,6 @@ namespace Intel.DAL.Common.IState
 
         public void MoveToParent()
         {
-            if (_parents.Count == 0) throw new InvalidOperationException("The root has no parent.");
             _current = _parents.Pop();
         }
     }

@@ -104,6 +104,16 @@ namespace CommandsLibrary.Common.Tests
         }
 
         [Fact]
+        public void SubscriptionAfterReinitializeGetsEvents()
+        {
+            Events.Reinitialize();
+            var received = _Deliver<MessageEventArgs>(Events.MessageEventsSubscribe, Events.MessageEventsUnsubscribe,
+                cmdLib => cmdLib.MessageEventOccurred("again"), true);
+
+            Assert.Equal("again", Assert.Single(received).message);
+        }
+
+        [Fact]
         public void UnsubscribedHandlerIsNoLongerCalled()
         {
             var cmdLib = new CmdLibControlStandIn();
