@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using Intel.Composite.Interface;
 using Intel.DAL.MasterFrame;
@@ -28,6 +29,10 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         /// class; only Reinitialize clears it.
         /// </summary>
         private static EventsProxy _eventsHandler;
+        /// <summary>
+        /// How many subscriptions each event topic of each Commands Library instance holds.
+        /// </summary>
+        private static readonly Dictionary<Tuple<Type, ICmdLibControl>, int> _topicSubscriptions = new Dictionary<Tuple<Type, ICmdLibControl>, int>();
         #endregion
 
         #region Private Event Triggers
@@ -130,13 +135,36 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         }
 
         /// <summary>
-        /// Registers the proxy's forwarder with the topic for this Commands Library instance. When
-        /// a master frame is given, it routes the registration. Otherwise the event broker is
-        /// fetched from cmdsService's ServiceBroker.
+        /// Adds change to the count of subscriptions to this topic of cmdsService and returns the
+        /// new count.
+        /// </summary>
+        static int _CountTopicSubscriptions<TEventTopic>(ICmdLibControl cmdsService, int change)
+        {
+            var key = Tuple.Create(typeof(TEventTopic), cmdsService);
+            int count;
+
+            _topicSubscriptions.TryGetValue(key, out count);
+            count += change;
+            if (0 < count)
+                _topicSubscriptions[key] = count;
+            else
+                _topicSubscriptions.Remove(key);
+
+            return count;
+        }
+
+        /// <summary>
+        /// Registers the proxy's forwarder with the topic for this Commands Library instance, on
+        /// the first subscription to it only, so each event reaches the proxy once. When a master
+        /// frame is given, it routes the registration. Otherwise the event broker is fetched from
+        /// cmdsService's ServiceBroker.
         /// </summary>
         static void _Subscribe<TEventTopic, TPayload> (System.Action<TPayload> handler, ICmdLibControl cmdsService, IMasterFrame masterFrame)
             where TEventTopic : CompositeEvent<TPayload>
         {
+            if (1 < _CountTopicSubscriptions<TEventTopic>(cmdsService, 1))
+                return;
+
             if(masterFrame != null)
                 masterFrame.Subscribe<TEventTopic, TPayload, ICmdLibControl>(handler, cmdsService);
             else
@@ -148,12 +176,16 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
             }
         }
         /// <summary>
-        /// Mirror of _Subscribe. It must use the same path (master frame or broker) and the same
-        /// handler that was used to subscribe, or the broker registration will not match.
+        /// Mirror of _Subscribe: the last subscription to the topic releases it. It must use the
+        /// same path (master frame or broker) and the same handler that was used to subscribe, or
+        /// the broker registration will not match.
         /// </summary>
         static void _Unsubscribe<TEventTopic, TPayload>(System.Action<TPayload> handler, ICmdLibControl cmdsService, IMasterFrame masterFrame
             )where TEventTopic : CompositeEvent<TPayload>
         {
+            if (0 < _CountTopicSubscriptions<TEventTopic>(cmdsService, -1))
+                return;
+
             if(masterFrame != null)
                 masterFrame.Unsubscribe<TEventTopic, TPayload, ICmdLibControl>(handler, cmdsService);
             else
@@ -181,9 +213,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            // Each call adds one more forwarding delegate to the proxy. Each one must be balanced
-            // by an Unsubscribe call.
-            e._runControlEvents += RunControlEventOccurred;
+            e.SubscribeRunControlEvents(RunControlEventOccurred);
             _runControlEvents += handler;
 
             _Subscribe<RunControlEventTopic, RunControlEventArgs>(e.RunControlEventOccurred, cmdsService, masterFrame);
@@ -200,8 +230,10 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            e._runControlEvents -= RunControlEventOccurred;
             _runControlEvents -= handler;
+            // The proxy's one forwarder serves every handler, so it goes with the last of them.
+            if (null == _runControlEvents)
+                e.UnsubscribeRunControlEvents(RunControlEventOccurred);
 
             _Unsubscribe<RunControlEventTopic, RunControlEventArgs>(e.RunControlEventOccurred, cmdsService, masterFrame);
         }
@@ -220,8 +252,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            // The proxy exposes methods for this event instead of the event field used for
-            // run-control. The pairing with UnsubscribeHardwareEvents must be kept.
+            // The pairing with UnsubscribeHardwareEvents must be kept.
             e.SubscribeHardwareEvents(HardwareEventOccurred);
             _hardwareEvents += handler;
 
@@ -239,8 +270,9 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            e.UnsubscribeHardwareEvents(HardwareEventOccurred);
             _hardwareEvents -= handler;
+            if (null == _hardwareEvents)
+                e.UnsubscribeHardwareEvents(HardwareEventOccurred);
 
             _Unsubscribe<HardwareEventTopic, HardwareEventArgs>(e.HardwareEventOccurred, cmdsService, masterFrame);
         }
@@ -275,8 +307,9 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            e.UnsubscribeReconfigEvents(ReconfigEventOccurred);
             _reconfigEvents -= handler;
+            if (null == _reconfigEvents)
+                e.UnsubscribeReconfigEvents(ReconfigEventOccurred);
 
             _Unsubscribe<ReconfigEventTopic, ReconfigEventArgs>(e.ReconfigEventOccurred, cmdsService, masterFrame);
         }
@@ -311,8 +344,9 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            e.UnsubscribeBreakEvents(BreakEventOccurred);
             _breakEvents -= handler;
+            if (null == _breakEvents)
+                e.UnsubscribeBreakEvents(BreakEventOccurred);
 
             _Unsubscribe<BreakEventTopic, BreakEventArgs>(e.BreakEventOccurred, cmdsService, masterFrame);
         }
@@ -347,8 +381,9 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            e.UnsubscribeErrorEvents(ErrorEventOccurred);
             _errorEvents -= handler;
+            if (null == _errorEvents)
+                e.UnsubscribeErrorEvents(ErrorEventOccurred);
 
             _Unsubscribe<ErrorEventTopic, ErrorEventArgs>(e.ErrorEventOccurred, cmdsService, masterFrame);
         }
@@ -391,8 +426,9 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
             EventsProxy e = _GetEventHandler();
 
-            e.UnsubscribeMessageEvents(MessageEventOccurred);
             _messageEvents -= handler;
+            if (null == _messageEvents)
+                e.UnsubscribeMessageEvents(MessageEventOccurred);
 
             _Unsubscribe<MessageEventTopic, MessageEventArgs>(e.MessageEventOccurred, cmdsService, masterFrame);
         }

@@ -214,12 +214,11 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
         #region Public Methods
 
         /// <summary>
-        /// Combines the raw text and the type. Equals compares ToString() instead, so equal
-        /// addresses can still differ in hash.
+        /// Hashes the display text, which Equals compares, so equal addresses hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return _address.GetHashCode() + _type.GetHashCode();
+            return ToString().GetHashCode();
         }
 
         /// <summary>
@@ -726,9 +725,9 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
                     }
                 }
 
-                // With no parsed address on either side, the addresses do not match, so the result
-                // is false.
-                if ((null != _addr) && (null != BreakAddress.TargetAddress))
+                // With no address or no parsed address on either side, the addresses do not match,
+                // so the result is false.
+                if ((null != _addr) && (null != (object)BreakAddress) && (null != BreakAddress.TargetAddress))
                 {
                     if (BreakAddress.TargetAddress.Offset == _addr.Offset)
                     {

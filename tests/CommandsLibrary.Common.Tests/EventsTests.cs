@@ -132,6 +132,39 @@ namespace CommandsLibrary.Common.Tests
             Assert.Equal((0, 0), (runControlCalls, messageCalls));
         }
 
+        /// <summary>
+        /// Two clients subscribe to one commands library; it raises once, the first client
+        /// unsubscribes, it raises again, the second unsubscribes, and it raises a third time.
+        /// Returns how many events reached each client.
+        /// </summary>
+        static (int, int) _DeliverToTwoClients<TArgs>(Subscription<TArgs> subscribe, Subscription<TArgs> unsubscribe,
+                                                      Action<CmdLibControlStandIn> raise, bool throughMasterFrame) where TArgs : EventArgs
+        {
+            var cmdLib = new CmdLibControlStandIn();
+            IMasterFrame masterFrame = throughMasterFrame ? _MasterFrameOn(cmdLib) : null;
+            int first = 0, second = 0;
+            EventHandler<TArgs> onFirst = (sender, e) => first++;
+            EventHandler<TArgs> onSecond = (sender, e) => second++;
+
+            subscribe(onFirst, cmdLib, masterFrame);
+            subscribe(onSecond, cmdLib, masterFrame);
+            raise(cmdLib);
+            unsubscribe(onFirst, cmdLib, masterFrame);
+            raise(cmdLib);
+            unsubscribe(onSecond, cmdLib, masterFrame);
+            raise(cmdLib);
+            return (first, second);
+        }
+
+        [Fact]
+        public void EachOfTwoClientsGetsEachEventOnceUntilItUnsubscribes()
+        {
+            Assert.Equal((1, 2), _DeliverToTwoClients<RunControlEventArgs>(Events.RunControlEventsSubscribe, Events.RunControlEventsUnsubscribe,
+                cmdLib => cmdLib.RunControlEventOccurred(RunControlEvents.Halt, 0, 0, 0), false));
+            Assert.Equal((1, 2), _DeliverToTwoClients<MessageEventArgs>(Events.MessageEventsSubscribe, Events.MessageEventsUnsubscribe,
+                cmdLib => cmdLib.MessageEventOccurred("halted"), true));
+        }
+
         [Fact]
         public void EventOfAnotherInstanceDoesNotReachHandler()
         {
