@@ -659,17 +659,17 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
                 bool sameBpType = false;
                 DAL.Builders.HardwareBreak hwBp = obj as DAL.Builders.HardwareBreak;
                 DAL.Builders.SoftwareBreak swBp = obj as DAL.Builders.SoftwareBreak;
-                DAL.Builders.TargAddr _addr = null;
+                DAL.Builders.TargAddr breakAddr = null;
 
                 if (null != hwBp)
                 {
-                    _addr = hwBp.BreakAddress;
+                    breakAddr = hwBp.BreakAddress;
 
-                    DAL.Builders.EHwBreakType _type = hwBp.BreakType;
+                    DAL.Builders.EHwBreakType hwBreakType = hwBp.BreakType;
 
                     // Each hardware kind matches either the Global or the Local form of the same
                     // access. Scope is not compared.
-                    if (DAL.Builders.EHwBreakType.Exec == _type)
+                    if (DAL.Builders.EHwBreakType.Exec == hwBreakType)
                     {
                         if (((BreakType == EBreakpointType.Exec_Global)
                                 || (BreakType == EBreakpointType.Exec_Local)))
@@ -678,7 +678,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
                         }
                     }
 
-                    if (DAL.Builders.EHwBreakType.Access == _type)
+                    if (DAL.Builders.EHwBreakType.Access == hwBreakType)
                     {
                         if (((BreakType == EBreakpointType.Access_Global)
                                 || (BreakType == EBreakpointType.Access_Local)))
@@ -687,7 +687,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
                         }
                     }
 
-                    if (DAL.Builders.EHwBreakType.Read == _type)
+                    if (DAL.Builders.EHwBreakType.Read == hwBreakType)
                     {
                         if (((BreakType == EBreakpointType.Read_Global)
                                 || (BreakType == EBreakpointType.Read_Local)))
@@ -696,7 +696,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
                         }
                     }
 
-                    if (DAL.Builders.EHwBreakType.Write == _type)
+                    if (DAL.Builders.EHwBreakType.Write == hwBreakType)
                     {
                         if (((BreakType == EBreakpointType.Write_Global)
                                 || (BreakType == EBreakpointType.Write_Local)))
@@ -705,7 +705,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
                         }
                     }
 
-                    if (DAL.Builders.EHwBreakType.Io == _type)
+                    if (DAL.Builders.EHwBreakType.Io == hwBreakType)
                     {
                         if (((BreakType == EBreakpointType.IO_Global)
                                 || (BreakType == EBreakpointType.IO_Local)))
@@ -717,7 +717,7 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
                 if (null != swBp)
                 {
-                    _addr = swBp.BreakAddress;
+                    breakAddr = swBp.BreakAddress;
 
                     if ((EBreakpointType.Software == BreakType))
                     {
@@ -727,14 +727,14 @@ namespace Intel.DAL.Services.CommandsLibrary.Common
 
                 // With no address or no parsed address on either side, the addresses do not match,
                 // so the result is false.
-                if ((null != _addr) && (null != (object)BreakAddress) && (null != BreakAddress.TargetAddress))
+                if ((null != breakAddr) && (null != (object)BreakAddress) && (null != BreakAddress.TargetAddress))
                 {
-                    if (BreakAddress.TargetAddress.Offset == _addr.Offset)
+                    if (BreakAddress.TargetAddress.Offset == breakAddr.Offset)
                     {
                         sameAddr = true;
                     }
 
-                    if (BreakAddress.TargetAddress.AddressType == _addr.AddressType)
+                    if (BreakAddress.TargetAddress.AddressType == breakAddr.AddressType)
                     {
                         sameAddrType = true;
                     }
